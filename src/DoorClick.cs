@@ -46,12 +46,13 @@ public class DoorClick : MonoBehaviour
 
         }
         // Switching doors shows the old button open and the new one closed. Clicking the same door
-        // again alternates by the parity of the total click count.
+        // again alternates by the parity of the clicks since the active door changed.
         if (number != CurrentActive)
         {
             buttonImage[CurrentActive].sprite = OpenD;
             buttonImage[number].sprite = CloseD;
             doorKostyl.OnCloseDoor();
+            countClick = 0;
         }
         else
         {
