@@ -40,6 +40,8 @@ public static class Program
             cc.countdoor, string.Join(" ", scene.doorClick.buttonImage.Select(image => image.sprite.name)));
         Console.WriteLine("white noise {0}, monster light {1}, energy panel {2}, fog {3} to {4}", OnOff(cc.WhiteNoise),
             OnOff(cc.MonsterLight), OnOff(scene.energyPanel), RenderSettings.fogStartDistance, RenderSettings.fogEndDistance);
+        Console.WriteLine("Activebot knight {0}, ghost {1}, bear {2}, corpse {3} | bbool knight {4}, ghost {5}, bear {6}, corpse {7}",
+            Activebot.knight, Activebot.ghost, Activebot.bear, Activebot.corpse, bbool.knight, bbool.ghost, bbool.bear, bbool.corpse);
         foreach (botcontroller bot in scene.bots)
         {
             Console.WriteLine("bot {0} (type {1}): zone {2}, {3} at {4}, clip {5}", bot.Model, bot.type, bot.CurZone,
