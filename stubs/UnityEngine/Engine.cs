@@ -168,6 +168,7 @@ namespace UnityEngine
     {
         private IEnumerator routine;
         private float wait;
+        // A routine started during a frame's Update begins counting down in the next frame.
         internal int frame = Time.frameCount;
 
         internal Coroutine(IEnumerator routine)
