@@ -54,7 +54,7 @@ namespace UnityEngine
             active = value;
             if (enabling)
             {
-                foreach (Behaviour behaviour in components.OfType<Behaviour>().Where(b => b.awake).ToList())
+                foreach (Behaviour behaviour in components.OfType<Behaviour>().Where(b => b.awake))
                 {
                     Frames.Send(behaviour, "OnEnable");
                 }

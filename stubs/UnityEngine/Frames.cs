@@ -50,12 +50,9 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Behaviour behaviour in Active<Behaviour>().ToList())
+            foreach (Behaviour behaviour in Active<Behaviour>())
             {
-                if (behaviour.gameObject.activeSelf)
-                {
-                    Send(behaviour, "Update");
-                }
+                Send(behaviour, "Update");
             }
             foreach (Coroutine coroutine in coroutines.ToList())
             {
