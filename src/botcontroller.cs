@@ -278,13 +278,12 @@ public class botcontroller : MonoBehaviour
     /// </summary>
     private Transform changer(Transform[] Ch)
     {
-        Transform temp = CurrWP;
-        Transform temp1 = Ch[UnityEngine.Random.Range(0, Ch.Length)].GetComponent<Transform>();
-        while (temp == temp1)
+        Transform next = Ch[UnityEngine.Random.Range(0, Ch.Length)];
+        while (CurrWP == next)
         {
-            temp1 = Ch[UnityEngine.Random.Range(0, Ch.Length)].GetComponent<Transform>();
+            next = Ch[UnityEngine.Random.Range(0, Ch.Length)];
         }
-        return temp1;
+        return next;
     }
     /// <summary>
     /// Finds the nearest object by squared distance. Only objects within 100 units (10000 squared)
