@@ -290,46 +290,46 @@ public class botcontroller : MonoBehaviour
     /// can win, and if none is that close the random starting pick is returned. Empty input returns
     /// null.
     /// </summary>
-    private GameObject closedbot(GameObject[] obj)
+    private GameObject closestObject(GameObject[] obj)
     {
-        float tempdist = 10000f;
+        float closestDist = 10000f;
         if (obj.Length > 0)
         {
-            GameObject temp = obj[UnityEngine.Random.Range(0, obj.Length)];
+            GameObject closest = obj[UnityEngine.Random.Range(0, obj.Length)];
             for (int i = 0; i < obj.Length; i++)
             {
                 Vector3 diff = gameObject.transform.position - obj[i].transform.position;
                 float curDist = diff.sqrMagnitude;
-                if (curDist < tempdist)
+                if (curDist < closestDist)
                 {
-                    tempdist = (gameObject.transform.position - obj[i].transform.position).sqrMagnitude;
-                    temp = obj[i];
+                    closestDist = curDist;
+                    closest = obj[i];
                 }
             }
-            return temp;
+            return closest;
         }
         return null;
     }
     /// <summary>
-    /// Same as closedbot but for transforms, with a limit of about 316 units (100000 squared).
+    /// Same as closestObject but for transforms, with a limit of about 316 units (100000 squared).
     /// </summary>
-    private Transform closedp(Transform[] obj)
+    private Transform closestPoint(Transform[] obj)
     {
-        float tempdist = 100000f;
+        float closestDist = 100000f;
         if (obj.Length > 0)
         {
-            Transform temp = obj[UnityEngine.Random.Range(0, obj.Length)];
+            Transform closest = obj[UnityEngine.Random.Range(0, obj.Length)];
             for (int i = 0; i < obj.Length; i++)
             {
                 Vector3 diff = gameObject.transform.position - obj[i].position;
                 float curDist = diff.sqrMagnitude;
-                if (curDist < tempdist)
+                if (curDist < closestDist)
                 {
-                    tempdist = (gameObject.transform.position - obj[i].position).sqrMagnitude;
-                    temp = obj[i];
+                    closestDist = curDist;
+                    closest = obj[i];
                 }
             }
-            return temp;
+            return closest;
         }
         return null;
     }
@@ -340,8 +340,8 @@ public class botcontroller : MonoBehaviour
     private void Wpchoose()
     {
         GameObject[] objWP = GameObject.FindGameObjectsWithTag("WP");
-        GameObject closed = closedbot(objWP);
-        Transform[] wpp = closed.transform.parent.GetComponentsInChildren<Transform>();
+        GameObject closest = closestObject(objWP);
+        Transform[] wpp = closest.transform.parent.GetComponentsInChildren<Transform>();
         // Index 0 of GetComponentsInChildren is the parent itself, so it is dropped.
         WP = new Transform[wpp.Length - 1];
         for (int i = 0; i < wpp.Length - 1; i++)
