@@ -468,7 +468,7 @@ public class botcontroller : MonoBehaviour
     /// <summary>
     /// White noise starts 2 seconds after a camera scare.
     /// </summary>
-    private System.Collections.IEnumerator OnNoice()
+    private System.Collections.IEnumerator OnNoise()
     {
         yield return new WaitForSeconds(2f);
         cc.WhiteNoise.SetActive(true);
@@ -517,7 +517,7 @@ public class botcontroller : MonoBehaviour
                     cc.ActiveCamera.ActivateOnCameraBot(Model);
                     cc.ActiveCamera.GetComponent<AudioSource>().PlayOneShot(cc.LookInCam);
                     cc.MonsterLightOn();
-                    StartCoroutine(OnNoice());
+                    StartCoroutine(OnNoise());
                 }
             }
 
