@@ -50,7 +50,7 @@ public class ControlCam : MonoBehaviour
             foreach (GameObject c in cam)
             {
                 CameraBehaviour behaviour = c.GetComponent<CameraBehaviour>();
-                if (behaviour == null || !Array.Exists((BotModel[])Enum.GetValues(typeof(BotModel)), behaviour.BotIsActive))
+                if (behaviour == null || !Array.Exists(Enum.GetValues<BotModel>(), behaviour.BotIsActive))
                 {
                     count++;
                 }
